@@ -1802,6 +1802,7 @@ public partial class MainMenu : MonoBehaviour
 						if( GUI.Button(rect_level, string.Empty, levelbuttonstyle))
 						{
 							AudioSource.PlayClipAtPoint(error_clip,transform.position);
+							currentLevel = i+1;
 							createAlerta(LocaleManager.getLiteral("NOT_ENOUGH_STARS"));
 							alerta_buttons=true;
 							alerta_buttons_Buy = true;
