@@ -79,9 +79,10 @@ public static unsafe class Game
     }
 
     // A new run entering a level straight from the menu, as MainMenu.loadLevel does.
-    public static string level(int world, int level)
+    public static string level(int world, int level, params object[] prefs)
     {
-        start();
+        start(prefs);
+        MainMenu.world_unlocked = true;
         MainMenu.currentWorld = world;
         MainMenu.currentLevel = level;
         MainMenu.loadLevel();
@@ -94,6 +95,10 @@ public static unsafe class Game
         Assert.DoesNotContain("error ", output);
         return output;
     }
+
+    public static WorldUpdater world() { return GameObject.Find("Main Camera").GetComponent<WorldUpdater>(); }
+
+    public static TrainMovement train(string name) { return Engine.objects.Find(o => o.name == name).GetComponent<TrainMovement>(); }
 
     public static string screen() { return Host.run("show"); }
 

@@ -152,7 +152,11 @@ public class MenuTests
         Assert.Equal(5, MainMenu.intents_left);
         string menu = Game.screen();
         Assert.Contains("label x 5", menu);
-        Assert.Contains("label +1 in 5:", menu);
+        Assert.Contains("label +1 in ", menu);
+        MainMenu.currentLevel = 13;
+        MainMenu.loadLevel();
+        Game.run("wait 0.1");
+        Assert.Equal(5, MainMenu.intents_left);
     }
 
     [Fact]

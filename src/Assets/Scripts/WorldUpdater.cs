@@ -747,8 +747,9 @@ public class WorldUpdater : MonoBehaviour {
 			double tmpSec = (DateTime.Now - T).TotalSeconds;
 			int tmp_left = (int)(tmpSec / RecoveryOneIntentLeftTime);// 距离现在  生成多少体力
 			MainMenu.intents_left = MainMenu.intents_left + tmp_left;
+			intents_left_last_time = DateTime.Now.ToString("yyyy-MM-dd H:mm:ss");
 			MainMenu.intents_left_last_time = intents_left_last_time;
-			PlayerPrefs.SetString("intentsLeftLastTime",DateTime.Now.ToString("yyyy-MM-dd H:mm:ss"));
+			PlayerPrefs.SetString("intentsLeftLastTime",intents_left_last_time);
 			PlayerPrefs.Save();
 		}
 		

@@ -542,7 +542,8 @@ public partial class MainMenu : MonoBehaviour
                 intentsIncrement = MainMenu.DefaultIntentsLeft;
             }
             intents_left += intentsIncrement;
-            PlayerPrefs.SetString("intentsLeftLastTime", System.DateTime.Now.ToString("yyyy-MM-dd H:mm:ss"));
+            intents_left_last_time = System.DateTime.Now.ToString("yyyy-MM-dd H:mm:ss");
+            PlayerPrefs.SetString("intentsLeftLastTime", intents_left_last_time);
         }
         PlayerPrefs.SetInt("intents_left", intents_left);
         PlayerPrefs.Save();
