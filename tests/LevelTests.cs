@@ -131,6 +131,31 @@ public class LevelTests
         Assert.Equal(0, PlayerPrefs.GetInt("LevelComplete_0_13"));
     }
 
+    public class Switch : MonoBehaviour
+    {
+        public int clicks;
+        public virtual void OnMouseDown() { clicks++; }
+    }
+
+    [Fact]
+    public void TheHintPlaysTheRecordedSolution()
+    {
+        Game.start();
+        LevelSelection.isWillTutorial = true;
+        MainMenu.currentLevel = 13;
+        MainMenu.loadLevel();
+        Game.run("wait 0.1");
+        Switch junction = new GameObject("Junction").AddComponent<Switch>();
+        SolutionRecorder solution = GameObject.Find("Main Camera").GetComponent<SolutionRecorder>();
+        solution.times = new[] { 0.5f, 1.5f };
+        solution.objects = new[] { junction.gameObject, junction.gameObject };
+        Game.run("wait 1");
+        Assert.Equal(1, junction.clicks);
+        Game.run("wait 1");
+        Assert.Equal(2, junction.clicks);
+        Assert.Equal(10, MainMenu.intents_left);
+    }
+
     [Fact]
     public void EraOnesFirstLevelsExplainLivesAndTheLastLifeOffersMore()
     {
