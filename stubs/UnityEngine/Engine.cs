@@ -97,7 +97,7 @@ namespace UnityEngine
             guard(() => c.done = !c.routine.MoveNext());
         }
 
-        public static void call(Component c, string method)
+        internal static void call(Component c, string method)
         {
             MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null);
             if (m != null) guard(() => m.Invoke(c, null));

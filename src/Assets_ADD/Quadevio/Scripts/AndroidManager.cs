@@ -1,7 +1,6 @@
 using System;
 using Boo.Lang;
 using UnityEngine;
-using UnityScript.Lang;
 
 // The game's bridge to the phone's Java side. The phone answers by UnitySendMessage to this object,
 // calling the method named by the second argument of CallJavaFunc.
