@@ -1,7 +1,6 @@
 // Stand-in for Unity's UnityEngine: the player loop (scenes, frames, time, input) and the engine's services
 // that the game's scripts call. Engine is not Unity API: it is the handle through which the host drives the loop.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -82,7 +81,6 @@ namespace UnityEngine
                 o.destroyed = true;
                 objects.Remove(o);
             }
-            coroutines.RemoveAll(c => c.owner.gameObject.destroyed);
             Application.loadedLevelName = name;
             if (!Application.levels.Contains(name)) Application.levels.Add(name);
             record("scene " + name);
