@@ -94,9 +94,10 @@ public static class Host
         frames(2);
     }
 
+    // A train in the scene that is still active: a removed one neither arrives nor derails.
     static TrainMovement trainMovement(string number)
     {
-        GameObject train = Engine.objects.Find(o => o.name == "Train" + number);
+        GameObject train = GameObject.Find("Train" + number);
         return train != null ? train.GetComponent<TrainMovement>() : null;
     }
 
@@ -132,7 +133,7 @@ public static class Host
                     Engine.key((KeyCode)Enum.Parse(typeof(KeyCode), a[1], true));
                     frames(2);
                     break;
-                case "type": Android.Phone.type(a[1]); frames(2); break;
+                case "type": Android.Phone.type(a.Length > 1 ? a[1] : string.Empty); frames(2); break;
                 case "arrive":
                 case "derail":
                     TrainMovement train = trainMovement(args[0]);
@@ -148,7 +149,7 @@ public static class Host
                     frames(1);
                     break;
                 case "show": show(output); break;
-                case "quit": Engine.quit = true; break;
+                case "quit": PlayerPrefs.Save(); Engine.quit = true; break;
                 default: output.AppendLine("commands: wait S, click X Y, press ART, drag X1 Y1 X2 Y2, key escape|home|menu, type TEXT, arrive N ok|wrong, derail N, collide, show, quit"); break;
             }
         }

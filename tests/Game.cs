@@ -12,8 +12,8 @@ public static unsafe class Game
     // The scripts keep their state in statics, as they last for the app's run: a new run finds them as first set.
     public static void reset(bool keepPrefs = false)
     {
+        if (!keepPrefs) System.IO.File.Delete(System.IO.Path.Combine(AppContext.BaseDirectory, "PlayerPrefs"));
         Engine.reset();
-        if (!keepPrefs) PlayerPrefs.DeleteAll();
         Android.Phone.reset();
         foreach (Type type in typeof(MainMenu).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
         {

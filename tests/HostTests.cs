@@ -13,6 +13,7 @@ public class HostTests
         {
             RedirectStandardInput = true, RedirectStandardOutput = true, WorkingDirectory = AppContext.BaseDirectory
         };
+        File.Delete(Path.Combine(AppContext.BaseDirectory, "PlayerPrefs"));
         using (Process host = Process.Start(start))
         {
             host.StandardInput.Write("show\nwait 6\npress Buttons/logingift_getbtn\npress Buttons/playbg\nwait 1\npress Worlds/era_1\nwait 1.5\nshow\n" +

@@ -129,6 +129,9 @@ public class LevelTests
         Assert.Contains("label Try again!", Game.screen());
         Assert.Contains("billing order6: STATE_COMPLETE_FAIL", Game.run("press Buttons/skip", "wait 1"));
         Assert.Equal(0, PlayerPrefs.GetInt("LevelComplete_0_13"));
+        Game.level(1, 24, "secret_key", 5000);
+        Game.run("press Buttons/play_entergame", "click 640 400", "arrive 1 wrong", "wait 0.5");
+        Assert.Contains("toast This is the last level of the era.", Game.run("press Buttons/skip"));
     }
 
     public class Switch : MonoBehaviour

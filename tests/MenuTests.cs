@@ -25,8 +25,22 @@ public class MenuTests
         Assert.Equal(0, AudioListener.volume);
         Assert.True(AudioListener.pause);
         Assert.Contains("button Buttons/mute", Game.screen());
-        Game.start(Game.today, 1, "GameAudio", 0);
-        Assert.True(AudioListener.pause);
+        Assert.DoesNotContain("sound", Game.run("press Buttons/help"));
+        Game.restart();
+        Game.run("wait 5.5");
+        Assert.Contains("button Buttons/mute", Game.screen());
+    }
+
+    [Fact]
+    public void ProgressIsKeptFromOneStartToTheNext()
+    {
+        Game.level(0, 12, "intents_left", 5, "intentsLeftLastTime", DateTime.Now.ToString("yyyy-MM-dd H:mm:ss"));
+        Game.run("press Buttons/play_entergame", "click 640 400", "arrive 1 ok", "wait 2", "quit");
+        int coins = Game.coins();
+        Game.restart();
+        Assert.Equal(coins, Game.coins());
+        Assert.True(PlayerPrefs.GetInt("LevelComplete_0_12") > 0);
+        Assert.Equal(5, MainMenu.intents_left);
     }
 
     [Fact]
@@ -109,16 +123,30 @@ public class MenuTests
     }
 
     [Fact]
-    public void LevelsPastTheUnlockedOnesAskForCoins()
+    public void AnErasLevelsPastTheTwentiethOpenLikeTheOthers()
     {
         Game.withPack0(() =>
         {
-            Game.mainMenu("LoadComplete0", 1, "LevelComplete_0_24", 1, "secret_key", 6000);
+            Game.mainMenu(Enumerable.Range(1, 20).SelectMany(n => new object[] { "LevelComplete_1_" + n, 3 })
+                .Concat(new object[] { "LoadComplete0", 1, "LevelComplete_0_24", 1 }).ToArray());
             Game.run("press Buttons/playbg", "wait 1", "drag 900 300 200 300", "wait 2", "press Worlds/era_2", "wait 1.5", Game.levelButton(21));
-            Assert.Contains("label You have 6000 coins. Unlock the next levels for 5000 coins?", Game.screen());
-            Game.mainMenu("LoadComplete0", 1, "LevelComplete_0_24", 1, "secret_key", 100);
-            Game.run("press Buttons/playbg", "wait 1", "drag 900 300 200 300", "wait 2", "press Worlds/era_2", "wait 1.5", Game.levelButton(21));
-            Assert.Contains("label You need 5000 coins to unlock these levels.", Game.screen());
+            Assert.Contains("scene steam_21", Game.run("wait 5"));
+        });
+    }
+
+    [Fact]
+    public void TheEraShownWhenTheMenuIsLoadedAgainIsEnteredByOneTap()
+    {
+        Game.withPack0(() =>
+        {
+            Game.mainMenu("LoadComplete0", 1, "LevelComplete_0_24", 1, "LevelComplete_1_24", 1);
+            Game.run("press Buttons/playbg", "wait 1", "drag 900 300 200 300", "wait 2", "drag 900 300 200 300", "wait 2");
+            // The menu loaded again, its carousel still on era 3: a tap enters it and the carousel keeps its place.
+            Application.LoadLevel("intro_level");
+            Game.run("wait 1", "press Worlds/era_3", "wait 1.5", "press Buttons/back", "wait 2", "click 640 300", "wait 1.5");
+            string levels = Game.screen();
+            Assert.Contains("label Industrial Age", levels);
+            Assert.DoesNotContain("label Steam Age", levels);
         });
     }
 
@@ -178,6 +206,8 @@ public class MenuTests
         Assert.Equal("1,234,567", MainMenu.formatNumber("1234567"));
         Assert.Equal("123,456", MainMenu.formatNumber("123456"));
         Assert.Equal("12", MainMenu.formatNumber("12"));
+        Assert.Equal("-600", MainMenu.formatNumber("-600"));
+        Assert.Equal("-1,600", MainMenu.formatNumber("-1600"));
     }
 
     [Fact]

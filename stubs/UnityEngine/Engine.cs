@@ -41,6 +41,7 @@ namespace UnityEngine
         {
             objects.Clear(); coroutines.Clear(); events.Clear();
             pendingLevel = null; quit = false; Time.timeScale = 1; Application.loadedLevelName = string.Empty;
+            PlayerPrefs.reload();
         }
 
         public static void frame()
@@ -130,7 +131,7 @@ namespace UnityEngine
 
         public static void LoadLevel(string name) { Engine.pendingLevel = name; }
 
-        public static void Quit() { Engine.quit = true; Engine.record("quit"); }
+        public static void Quit() { PlayerPrefs.Save(); Engine.quit = true; Engine.record("quit"); }
 
         public static void OpenURL(string url) { Engine.record("url " + url); }
     }
@@ -212,25 +213,45 @@ namespace UnityEngine
         }
     }
 
+    // Kept, as on a phone, from one start to the next: in the file PlayerPrefs beside the program, a line a value.
     public static class PlayerPrefs
     {
-        static Dictionary<string, object> prefs = new Dictionary<string, object>();
+        static string file = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs");
+        static Dictionary<string, object> loaded;
+
+        static Dictionary<string, object> prefs
+        {
+            get
+            {
+                if (loaded != null) return loaded;
+                loaded = new Dictionary<string, object>();
+                if (File.Exists(file))
+                    foreach (string[] line in File.ReadAllLines(file).Select(l => l.Split(new[] { '\t' }, 3)))
+                        loaded[line[1]] = line[0] == "int" ? (object)int.Parse(line[2]) : line[2];
+                return loaded;
+            }
+        }
 
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { object v; return prefs.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
         public static void SetInt(string key, int value) { prefs[key] = value; }
         public static string GetString(string key, string defaultValue) { object v; return prefs.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
         public static void SetString(string key, string value) { prefs[key] = value; }
-        public static void Save() { }
-        public static void DeleteAll() { prefs.Clear(); }
+        public static void Save() { File.WriteAllLines(file, prefs.Select(p => (p.Value is int ? "int\t" : "string\t") + p.Key + "\t" + p.Value)); }
+
+        // A new run reads the file again.
+        internal static void reload() { loaded = null; }
     }
 
     public class AudioSource : Component
     {
-        public void Play() { Engine.record("sound " + gameObject.name); }
+        public void Play() { heard(gameObject.name); }
         public void Play(ulong delay) { Play(); }
 
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { Engine.record("sound " + clip.name); }
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { heard(clip.name); }
+
+        // A paused listener or one at volume 0 hears nothing.
+        static void heard(string sound) { if (!AudioListener.pause && AudioListener.volume > 0) Engine.record("sound " + sound); }
     }
 
     public static class AudioListener

@@ -4,7 +4,7 @@ using UnityEngine;
 public class LevelSelection
 {
 	public static int[] LevelCount = new int[] { 24, 24, 24, 24, 24, 24, 24 };
-	public static int[] LevelsUnlocked = new int[] { 24, 20, 20, 20, 20, 20, 20 };
+	public static int[] LevelsUnlocked = new int[] { 24, 24, 24, 24, 24, 24, 24 };
 	public static int[] LevelsNew = new int[] { 0, 0, 0, 0, 0, 0, 1 };
 	public static string[] LevelPath = new string[] { "farwest_", "steam_", "industrial_", "diesel_", "modern_", "highspeed_", "future_" };
 	public static string[] LevelButton = new string[] { "era_1", "era_2", "era_3", "era_4", "era_5", "era_6", "era_7" };

@@ -113,7 +113,7 @@ public partial class MainMenu : MonoBehaviour
     private float scrollStart;
     private bool scrolling;
     [System.NonSerialized]private static float scrollDest;
-    private float lastCw;
+    private static float lastCw;
     private AudioClip click_clip;
     private AudioClip error_clip;
     [System.NonSerialized]private static bool alerta_visible;
