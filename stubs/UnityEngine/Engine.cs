@@ -36,7 +36,7 @@ namespace UnityEngine
 
         public static void key(KeyCode k) { keyUp = k; }
 
-        // Drops every object and coroutine, as a new run of the app would find them.
+        // Drops every object and coroutine and the prefs read, as a new run of the app would find them (prefs come again from the file).
         public static void reset()
         {
             objects.Clear(); coroutines.Clear(); events.Clear();
