@@ -132,6 +132,10 @@ public class LevelTests
         Game.level(1, 24, "secret_key", 5000);
         Game.run("press Buttons/play_entergame", "click 640 400", "arrive 1 wrong", "wait 0.5");
         Assert.Contains("toast This is the last level of the era.", Game.run("press Buttons/skip"));
+        Game.level(0, 13, "secret_key", 5000, "LevelComplete_0_13", 4);
+        Game.run("press Buttons/play_entergame", "click 640 400", "arrive 1 wrong", "wait 0.5");
+        Assert.Contains("scene intro_level", Game.run("press Buttons/skip"));
+        Assert.Equal(4, PlayerPrefs.GetInt("LevelComplete_0_13"));
     }
 
     public class Switch : MonoBehaviour
@@ -252,5 +256,12 @@ public class LevelTests
         Game.run("wait 0.1");
         Assert.Equal(6, MainMenu.intents_left);
         Assert.Equal(6, PlayerPrefs.GetInt("intents_left"));
+        Game.start("intents_left", 0, "intentsLeftLastTime", DateTime.Now.ToString("yyyy-MM-dd H:mm:ss"));
+        MainMenu.intents_left_last_time = DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd H:mm:ss");
+        MainMenu.currentWorld = 0; MainMenu.currentLevel = 13;
+        MainMenu.loadLevel();
+        Game.run("wait 0.1", "press Buttons/play_entergame");
+        Assert.Equal(10, MainMenu.intents_left);
+        Assert.Contains("label Tap to start!", Game.screen());
     }
 }

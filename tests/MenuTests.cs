@@ -170,6 +170,10 @@ public class MenuTests
         Assert.Contains("label Do you want to leave the game?", Game.screen());
         Assert.Contains("quit", Game.run("press Buttons/play"));
         Assert.True(Engine.quit);
+        Game.mainMenu();
+        Game.run("press Buttons/playbg", "wait 1", "drag 900 300 200 300", "wait 2", "press Worlds/era_2", "wait 1.1", "key escape", "wait 1.1", "key escape");
+        Assert.DoesNotContain("scene OBB_DOWNLOAD0", Game.run("press Buttons/play"));
+        Assert.True(Engine.quit);
     }
 
     [Fact]
@@ -185,6 +189,8 @@ public class MenuTests
         MainMenu.loadLevel();
         Game.run("wait 0.1");
         Assert.Equal(5, MainMenu.intents_left);
+        Game.mainMenu("intents_left", 3, "intentsLeftLastTime", DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd H:mm:ss"));
+        Assert.Equal(10, MainMenu.intents_left);
     }
 
     [Fact]

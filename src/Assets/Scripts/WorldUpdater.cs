@@ -267,7 +267,7 @@ public class WorldUpdater : MonoBehaviour {
 		Purches_skipSuccess = false;
 		end = 0;
 		finished = false;
-		PlayerPrefs.SetInt("LevelComplete_"+MainMenu.currentWorld+"_"+MainMenu.currentLevel,1);
+		if (PlayerPrefs.GetInt("LevelComplete_"+MainMenu.currentWorld+"_"+MainMenu.currentLevel,0) == 0) PlayerPrefs.SetInt("LevelComplete_"+MainMenu.currentWorld+"_"+MainMenu.currentLevel,1);
 		PlayerPrefs.Save();
 		GoToNextLevel();
 	}
@@ -402,8 +402,6 @@ public class WorldUpdater : MonoBehaviour {
 		tutorial_on = false;
 		finished = false;
 		FinishStarNumber = 0;
-		
-		MainMenu.isCanEnterPlay = (MainMenu.intents_left > 0);
 
 // ---------------- 新手教学 start ---------------
 
@@ -746,7 +744,7 @@ public class WorldUpdater : MonoBehaviour {
 			DateTime T = DateTime.Parse(intents_left_last_time);
 			double tmpSec = (DateTime.Now - T).TotalSeconds;
 			int tmp_left = (int)(tmpSec / RecoveryOneIntentLeftTime);// 距离现在  生成多少体力
-			MainMenu.intents_left = MainMenu.intents_left + tmp_left;
+			MainMenu.intents_left = Mathf.Min(MainMenu.intents_left + tmp_left, MainMenu.DefaultIntentsLeft);
 			intents_left_last_time = DateTime.Now.ToString("yyyy-MM-dd H:mm:ss");
 			MainMenu.intents_left_last_time = intents_left_last_time;
 			PlayerPrefs.SetString("intentsLeftLastTime",intents_left_last_time);
@@ -755,6 +753,7 @@ public class WorldUpdater : MonoBehaviour {
 		
 		PlayerPrefs.SetInt("intents_left",MainMenu.intents_left);
 		PlayerPrefs.Save();
+		MainMenu.isCanEnterPlay = (MainMenu.intents_left > 0);
 //---体力处理 end
 
 		intents_rect = MainMenu.GetRealRect(220,6,51,51);
@@ -1516,11 +1515,15 @@ public class WorldUpdater : MonoBehaviour {
 						if (PlayerPrefs.GetInt("LevelUseHint_"+MainMenu.currentWorld+"_"+MainMenu.currentLevel,0) == 1) {
 							butstyle.normal.background = (Texture2D)tex_icon1;
 							if(GUI.Button(rect,string.Empty,butstyle)) {
-								end = 0;
-								finished = false;
-								LevelSelection.coins_manager.SpendPoints(getPropCost(5));
-								LevelSelection.isWillTutorial = true;
-								Application.LoadLevel(Application.loadedLevelName);
+								if (LevelSelection.coins_manager.GetPoints() >= getPropCost(5)) {
+									end = 0;
+									finished = false;
+									LevelSelection.coins_manager.SpendPoints(getPropCost(5));
+									LevelSelection.isWillTutorial = true;
+									Application.LoadLevel(Application.loadedLevelName);
+								}else {
+									isNeedCoins = true;
+								}
 							}
 							
 							
@@ -1781,7 +1784,7 @@ public class WorldUpdater : MonoBehaviour {
 
 			if (!solucion_activa) MainMenu.intents_left = Mathf.Max(MainMenu.intents_left - 1,0);
 			PlayerPrefs.SetInt("intents_left",MainMenu.intents_left);
-			PlayerPrefs.SetString("intentsLeftLastTime",DateTime.Now.ToString("yyyy-MM-dd H:mm:ss"));
+			PlayerPrefs.SetString("intentsLeftLastTime",intents_left_last_time);
 			PlayerPrefs.Save();
 		}
 	}
@@ -1888,6 +1891,7 @@ public class WorldUpdater : MonoBehaviour {
 
 			if (SurplusTime < 1) {
 				MainMenu.intents_left = MainMenu.intents_left + 1;
+				MainMenu.isCanEnterPlay = true;
 				PlayerPrefs.SetInt("intents_left",MainMenu.intents_left);
 				PlayerPrefs.Save();
 				

@@ -27,8 +27,8 @@ public class AndroidManager : MonoBehaviour
 	public virtual void CallJavaFunc(string funcName, string arg)
 	{
 		using (AndroidJavaClass player = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaObject activity = player.GetStatic<AndroidJavaObject>("currentActivity"))
 		{
-			AndroidJavaObject activity = player.GetStatic<AndroidJavaObject>("currentActivity");
 			activity.Call(funcName, arg);
 		}
 	}

@@ -537,9 +537,9 @@ public partial class MainMenu : MonoBehaviour
             DateTime dt = System.DateTime.Parse(intents_left_last_time);
             double seconds = (System.DateTime.Now - dt).TotalSeconds;
             int intentsIncrement = (int)(seconds / MainMenu.RecoveryOneIntentLeftTime);
-            if (intentsIncrement > MainMenu.DefaultIntentsLeft)
+            if (intentsIncrement > MainMenu.DefaultIntentsLeft - intents_left)
             {
-                intentsIncrement = MainMenu.DefaultIntentsLeft;
+                intentsIncrement = MainMenu.DefaultIntentsLeft - intents_left;
             }
             intents_left += intentsIncrement;
             intents_left_last_time = System.DateTime.Now.ToString("yyyy-MM-dd H:mm:ss");
@@ -828,7 +828,7 @@ public partial class MainMenu : MonoBehaviour
         if(Application.platform == RuntimePlatform.Android && Input.GetKeyUp(KeyCode.Escape))
         {
 
-            alerta_visible = false;
+            closeAlerta();
 			if(InAppPayments.is_enabled)
 			{
 				InAppPayments.is_enabled = false;
