@@ -13,11 +13,6 @@ namespace Boo.Lang.Runtime
     {
         public static string op_Addition(string left, object right) { return left + right; }
 
-        public static bool ToBool(object value)
-        {
-            return value != null && !(value is bool && !(bool)value) && !(value is int && (int)value == 0);
-        }
-
         public static object Coerce(object value, Type toType) { return Convert.ChangeType(value, toType); }
     }
 }

@@ -3,7 +3,6 @@ using System.IO;
 using System.Collections;
 using UnityEngine;
 using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
 [System.Serializable]
@@ -125,7 +124,7 @@ public partial class MainMenu : MonoBehaviour
     [System.NonSerialized]public static bool mERA_buttons_buyIntents;
     [System.NonSerialized]public static bool mERA_buttons_openAll;
     [System.NonSerialized]public static int mERA_State;
-    [System.NonSerialized]private static object mERA_buttons_buycoins;
+    [System.NonSerialized]private static bool mERA_buttons_buycoins;
     [System.NonSerialized]private static bool alerta_result;
     [System.NonSerialized]private static bool alerta_waiting;
     private bool all_black;
@@ -161,10 +160,10 @@ public partial class MainMenu : MonoBehaviour
     private string obb1 = "main.57.com.melrotia.traincrisis_b1.obb";
     private string obb2 = "main.57.com.melrotia.traincrisis_b2.obb";
 
-    private object mainpath0;
-    private object mainpath1;
-    private object mainpath2;
-    private object expPath;
+    private string mainpath0;
+    private string mainpath1;
+    private string mainpath2;
+    private string expPath;
 
     private GUIStyle butstyle;
     private Texture tex_leftTopBg;
@@ -255,7 +254,7 @@ public partial class MainMenu : MonoBehaviour
             GUI.enabled = true;
             buttonstyle.normal.background = (Texture2D) tex_pausebg;
             GUI.Box(rect_alertBg, string.Empty, buttonstyle);
-            showLabel(((float)Screen.width) * 0.29f, ((float)Screen.height) * 0.26f, ((float)Screen.width) * 0.42f, ((float)Screen.height) * 0.3f, 70, alerta_text);
+            showLabel(Screen.width * 0.29f, Screen.height * 0.26f, Screen.width * 0.42f, Screen.height * 0.3f, 70, alerta_text);
             buttonstyle.normal.background = null;
             GUI.Window(0, new Rect(0, 0, Screen.width, Screen.height), showAlertaWindow, string.Empty,buttonstyle);
         }
@@ -404,7 +403,7 @@ public partial class MainMenu : MonoBehaviour
                 closeAlerta();
             }
         }
-        else if(RuntimeServices.ToBool(mERA_buttons_buycoins))
+        else if(mERA_buttons_buycoins)
         {
             buttonstyle.normal.background = (Texture2D) tex_addcoins;
             if(GUI.Button(rect_ok, string.Empty, buttonstyle))
@@ -480,19 +479,19 @@ public partial class MainMenu : MonoBehaviour
         mainpath1 = expPath + obb1;
         mainpath2 = expPath + obb2;
 
-        if (File.Exists((string) mainpath0) && PlayerPrefs.GetInt("LoadComplete0", 1) == 1)
+        if (File.Exists(mainpath0) && PlayerPrefs.GetInt("LoadComplete0", 1) == 1)
         {   
-            StartCoroutine_Auto(DownloadObb0.OnLoadAssetBundle((string) mainpath0));
+            StartCoroutine_Auto(DownloadObb0.OnLoadAssetBundle(mainpath0));
         }
 
-        if (File.Exists((string) mainpath1) && PlayerPrefs.GetInt("LoadComplete1", 1) == 1)
+        if (File.Exists(mainpath1) && PlayerPrefs.GetInt("LoadComplete1", 1) == 1)
         {   
-            StartCoroutine_Auto(DownloadObb0.OnLoadAssetBundle((string) mainpath1));
+            StartCoroutine_Auto(DownloadObb0.OnLoadAssetBundle(mainpath1));
         }
 
-        if (File.Exists((string) mainpath2) && PlayerPrefs.GetInt("LoadComplete2", 1) == 1)
+        if (File.Exists(mainpath2) && PlayerPrefs.GetInt("LoadComplete2", 1) == 1)
         {   
-            StartCoroutine_Auto(DownloadObb0.OnLoadAssetBundle((string) mainpath2));
+            StartCoroutine_Auto(DownloadObb0.OnLoadAssetBundle(mainpath2));
         }
 
         LocaleManager.loadCurrentLocale();
@@ -626,7 +625,7 @@ public partial class MainMenu : MonoBehaviour
 		rect_bg = GetRealRect(128, 72, 1024, 672);
         rect_alertBg = GetRealRect(344, 154, 604, 361);
         int i;
-        tex_worlds = (Texture[]) new Texture[LevelSelection.LevelCount.Length];
+        tex_worlds = new Texture[LevelSelection.LevelCount.Length];
         for (i = 0; i < LevelSelection.LevelCount.Length; ++i)
             tex_worlds[i] = (Texture) Resources.Load("Worlds/" + LevelSelection.LevelButton[i]);
         bw = Screen.height*0.15f;
@@ -757,7 +756,7 @@ public partial class MainMenu : MonoBehaviour
         if(!isShowSHLiBao) return;
         buttonstyle.normal.background = (Texture2D) tex_shlibaobg;
         GUI.Box(rect_shlibaobg, string.Empty, buttonstyle);
-        showLabel((Screen.width * 0.5f),(Screen.width * 0.2f),(Screen.width * 0.3f),((float)Screen.width) * 0.04f,60,text);
+        showLabel((Screen.width * 0.5f),(Screen.width * 0.2f),(Screen.width * 0.3f),Screen.width * 0.04f,60,text);
         buttonstyle.normal.background = (Texture2D) tex_no;
         if(GUI.Button(rect_quxiao, string.Empty, buttonstyle))
         {
@@ -942,10 +941,10 @@ public partial class MainMenu : MonoBehaviour
 			}
             int minutes = (int)Mathf.Floor((float)SurplusTime/60);
 			int seconds1 = (int)Mathf.Floor((float)(SurplusTime - minutes*60));
-			string surplustime = string.Empty + minutes + (":") + (seconds1 < 10 ? "0" : (string)null) + seconds1;
+			string surplustime = string.Empty + minutes + (":") + (seconds1 < 10 ? "0" : null) + seconds1;
 
             default_anchor = TextAnchor.MiddleLeft;
-            showLabel(((float)Screen.width) * 0.2f, ((float)Screen.width) * 0.007f, ((float)Screen.width) * 0.2f, ((float)Screen.width) * 0.04f, 50, LocaleManager.getLiteral("INTENTS_ADD_WORDS","nivel",surplustime));
+            showLabel(Screen.width * 0.2f, Screen.width * 0.007f, Screen.width * 0.2f, Screen.width * 0.04f, 50, LocaleManager.getLiteral("INTENTS_ADD_WORDS","nivel",surplustime));
         }
     }  
 
@@ -965,7 +964,7 @@ public partial class MainMenu : MonoBehaviour
         }
         GUI.DrawTexture(intents_rect, tex_intent_yes,ScaleMode.StretchToFill);
         default_anchor = TextAnchor.MiddleLeft;
-        showLabel(X, ((float)Screen.width) * 0.007f, ((float)Screen.width) * 0.2f, ((float)Screen.width) * 0.04f, 50, LocaleManager.getLiteral("INTENTS_WORD","nivel",("" + intents_left)));
+        showLabel(X, Screen.width * 0.007f, Screen.width * 0.2f, Screen.width * 0.04f, 50, LocaleManager.getLiteral("INTENTS_WORD","nivel",("" + intents_left)));
 
         //buy one intents button
         buttonstyle.normal.background = (Texture2D) tex_buyintentsleftbtn;
@@ -987,7 +986,7 @@ public partial class MainMenu : MonoBehaviour
         int i = LevelSelection.coins_manager.GetPoints() ;
         default_anchor = TextAnchor.UpperLeft;
       
-        showLabel(((float)Screen.width) * 0.73f, ((float)Screen.height) * 0.019f, ((float)Screen.width) * 0.2f, ((float)Screen.height) * 0.2f, 50, formatNumber((string.Empty + i)));
+        showLabel(Screen.width * 0.73f, Screen.height * 0.019f, Screen.width * 0.2f, Screen.height * 0.2f, 50, formatNumber((string.Empty + i)));
         
 		butstyle.normal.background = (Texture2D) tex_shopButton;
         if(GUI.Button(rect_shopButton, string.Empty, butstyle))
@@ -1602,9 +1601,9 @@ public partial class MainMenu : MonoBehaviour
             {
                 if(LevelSelection.LevelCount[i] > 0)
                 {
-                    if((i == 1 || i == 2) && !(File.Exists((string)mainpath0) && PlayerPrefs.GetInt("LoadComplete0") == 1))
+                    if((i == 1 || i == 2) && !(File.Exists(mainpath0) && PlayerPrefs.GetInt("LoadComplete0") == 1))
                     {
-                        if(!File.Exists((string)mainpath0))
+                        if(!File.Exists(mainpath0))
                             Debug.Log("XXXXXXXXXXXXXXXXXXXXXXXX  Path:" + mainpath0);
                         if(PlayerPrefs.GetInt("LoadComplete0") != 1)
                             Debug.Log("XXXXXXXXXXXXXXXXXXXXXXXX  LoadComplete0:" + PlayerPrefs.GetInt("LoadComplete0"));
@@ -1615,7 +1614,7 @@ public partial class MainMenu : MonoBehaviour
                         mERA_State = 1;
                         return;
                     }
-                    else if((i == 3 || i == 4) && !(File.Exists((string)mainpath1) && PlayerPrefs.GetInt("LoadComplete1") == 1))
+                    else if((i == 3 || i == 4) && !(File.Exists(mainpath1) && PlayerPrefs.GetInt("LoadComplete1") == 1))
                     {
 						createAlerta(LocaleManager.getLiteral("DOUWN_NEED"));
 						alerta_buttons=true;
@@ -1623,7 +1622,7 @@ public partial class MainMenu : MonoBehaviour
 						mERA_State = 2;
 						return;
                     }
-                    else if((i == 5 || i == 6) && !(File.Exists((string)mainpath2) && PlayerPrefs.GetInt("LoadComplete2") == 1))
+                    else if((i == 5 || i == 6) && !(File.Exists(mainpath2) && PlayerPrefs.GetInt("LoadComplete2") == 1))
                     {
 						createAlerta(LocaleManager.getLiteral("DOUWN_NEED"));
 						alerta_buttons=true;
@@ -1943,7 +1942,7 @@ public partial class MainMenu : MonoBehaviour
 		textstyle.wordWrap = true;
 		}
 		textstyle.alignment = default_anchor;
-		float sc = fs/80 * (Screen.width+(float)0)/800;
+		float sc = fs/80 * Screen.width/800;
 		Rect label_position = new Rect(x/sc,y/sc,w/sc,h/sc);
 		Matrix4x4 tempMaxtrix = GUI.matrix;
 		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, Vector3.one*sc );
