@@ -277,11 +277,10 @@ public partial class MainMenu : MonoBehaviour
             if(GUI.Button(rect_ok, string.Empty, buttonstyle))
             {
                 AudioSource.PlayClipAtPoint(click_clip,transform.position);
-                int i4 = currentWorld;
                 if(LevelSelection.coins_manager.GetPoints() >= 5000)
                 {
                     Debug.Log((((("This Open World :[" + currentWorld) + "] / Level [") + currentLevel) + "]"));
-                    PlayerPrefs.SetInt((((("LevelComplete_" + i4) + "_") + currentLevel)), 1);
+                    PlayerPrefs.SetInt((((("LevelComplete_" + currentWorld) + "_") + currentLevel)), 1);
                     PlayerPrefs.Save();
                     LevelSelection.coins_manager.SpendPoints(5000);
                 }
@@ -305,18 +304,17 @@ public partial class MainMenu : MonoBehaviour
             buttonstyle.normal.background = (Texture2D) tex_Ok;
             if(GUI.Button(rect_ok, string.Empty, buttonstyle))
             {
-                int mERA_State1 = mERA_State;
-                if(mERA_State1 == 1)
+                if(mERA_State == 1)
                 {
                     Application.LoadLevel("OBB_DOWNLOAD0");
                     DownloadObb0.AutoDouwnLoad = true;
                 }
-                else if(mERA_State1 == 2)
+                else if(mERA_State == 2)
                 {
                     Application.LoadLevel("OBB_DOWNLOAD1");
                     DownloadObb1.AutoDouwnLoad = true;
                 }
-                else if(mERA_State1 == 3)
+                else if(mERA_State == 3)
                 {
                     Application.LoadLevel("OBB_DOWNLOAD2");
                     DownloadObb2.AutoDouwnLoad = true;
@@ -599,14 +597,11 @@ public partial class MainMenu : MonoBehaviour
         tex_rankBtn = (Texture)Resources.Load("Buttons/ranks");
         tex_exchangecode = (Texture)Resources.Load("Buttons/conversion");
 
-        string num;
-
         gameTipsWords = getTipWords();
         tex_gameTipsBg = (Texture)Resources.Load("Textures/blackBackGround");
         rect_gameTipsBg = GetRealRect(0, 460, 1280, 200);
 
-        num = getImageName();
-        tex_renmetra = (Texture)Resources.Load(("Textures/" + num));
+        tex_renmetra = (Texture)Resources.Load(("Textures/" + getImageName()));
         tex_sentill = (Texture)Resources.Load("Textures/sentill");
 
         tex_welcome = (Texture)Resources.Load("Textures/sentill");
@@ -1266,9 +1261,8 @@ public partial class MainMenu : MonoBehaviour
             time_start = Time.realtimeSinceStartup;
         }
 
-        float jj = anim_alpha;
         Color c1 = GUI.color;
-        c1.a = jj;
+        c1.a = anim_alpha;
         GUI.color = c1;
         default_color = new Color(1,0.48f,0.03f);
         default_anchor = TextAnchor.LowerCenter;
@@ -1309,7 +1303,6 @@ public partial class MainMenu : MonoBehaviour
     {
         next = current+1;
         if(next >= credits.Length) next = 0;
-        GameObject obj1 = gameObject;
         Hashtable ht = new Hash();
         ht.Add("from",1.0f);
         ht.Add("to",0.0f);
@@ -1319,9 +1312,8 @@ public partial class MainMenu : MonoBehaviour
         ht.Add("time",2);
         ht.Add("delay",3);
         ht.Add("easetype","easeOutElastic");
-        iTween.ValueTo(obj1, ht);
+        iTween.ValueTo(gameObject, ht);
         
-        GameObject obj2 = gameObject;
         Hashtable ht2 = new Hash();
         ht2.Add("from",0.0f);
         ht2.Add("to",1.0f);
@@ -1330,7 +1322,7 @@ public partial class MainMenu : MonoBehaviour
         ht2.Add("time",1);
         ht2.Add("delay",3);
         ht2.Add("easetype","easeOutQuad");
-        iTween.ValueTo(obj2, ht2);
+        iTween.ValueTo(gameObject, ht2);
     }
     
     public virtual void startCredits()
@@ -1341,7 +1333,6 @@ public partial class MainMenu : MonoBehaviour
         current = 0;
         next = 0;
         anim_pos = 1;
-        GameObject obj = gameObject;
         Hashtable ht = new Hash();
         ht.Add("from",1.0f);
         ht.Add("to",0.0f);
@@ -1351,10 +1342,9 @@ public partial class MainMenu : MonoBehaviour
         ht.Add("time",2);
         ht.Add("delay",0);
         ht.Add("easetype","easeOutElastic");
-        iTween.ValueTo(obj, ht);
+        iTween.ValueTo(gameObject, ht);
         
         anim_alpha = 0;
-        GameObject obj2 = gameObject;
         Hashtable ht2 = new Hash();
         ht2.Add("from",0.0f);
         ht2.Add("to",1.0f);
@@ -1363,7 +1353,7 @@ public partial class MainMenu : MonoBehaviour
         ht2.Add("time",1);
         ht2.Add("delay",0.5f);
         ht2.Add("easetype","easeOutQuad");
-        iTween.ValueTo(obj2, ht2);
+        iTween.ValueTo(gameObject, ht2);
     }
 
 	//用于网游排行榜的逻辑
@@ -1586,7 +1576,6 @@ public partial class MainMenu : MonoBehaviour
                 GUI.color = new Color(0.7f,0.7f,0.7f,alpha*0.6f);
             else
 				GUI.color = new Color(1,1,1,alpha);
-            int j = i ;
             int l1 = 1;
             if (i > 0)
             {
@@ -1594,7 +1583,7 @@ public partial class MainMenu : MonoBehaviour
                 while(LevelSelection.LevelCount[l2] == 0) { l2--; }
                 l1 = PlayerPrefs.GetInt("LevelComplete_"+l2+"_"+LevelSelection.LevelCount[l2],0);
             }
-            rect1 = new Rect(j * (bm + bw) + x1, (Screen.height - bh)/2 - bh*0.05f, bw, bh);
+            rect1 = new Rect(i * (bm + bw) + x1, (Screen.height - bh)/2 - bh*0.05f, bw, bh);
 
             buttonstyle.normal.background = (Texture2D) tex_worlds[i];
             if(GUI.Button(rect1, string.Empty, buttonstyle) && scrollCurrent == 0 && Mathf.Abs(scrollDest - scrollOffset) < 1)
