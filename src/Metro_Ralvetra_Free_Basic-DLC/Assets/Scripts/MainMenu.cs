@@ -106,7 +106,7 @@ public partial class MainMenu : MonoBehaviour
     private float next_level_time;
     [System.NonSerialized]public static int currentWorld;
     [System.NonSerialized]public static int currentLevel;
-    [System.NonSerialized]private static bool fistTime = true;    
+    [System.NonSerialized]private static bool firstTime = true;    
     [System.NonSerialized]private static float scrollOffset;
     [System.NonSerialized]private static float scrollCurrent;
     private float scrollStart;
@@ -222,8 +222,8 @@ public partial class MainMenu : MonoBehaviour
         open_allpoints = false;
         for (int i = 0;i < LevelSelection.LevelCount[currentWorld];i++)
         {
-            int i2 = PlayerPrefs.GetInt(((("LevelComplete_" + currentWorld) + "_") + (i + 1)), 0);
-            if(i2 == 0) PlayerPrefs.SetInt(((("LevelComplete_" + currentWorld) + "_") + (i + 1)), 1);
+            int complete = PlayerPrefs.GetInt(((("LevelComplete_" + currentWorld) + "_") + (i + 1)), 0);
+            if(complete == 0) PlayerPrefs.SetInt(((("LevelComplete_" + currentWorld) + "_") + (i + 1)), 1);
         }
         PlayerPrefs.SetInt("isHadZbyz", 1);
     }
@@ -689,14 +689,14 @@ public partial class MainMenu : MonoBehaviour
 		Time.timeScale = 1.0f;
 
         int r = PlayerPrefs.GetInt("NumExecutions", 0);
-        if (fistTime)
+        if (firstTime)
         {
             LevelSelection.coins_manager = new PointsManager( "secret_key", "PendingUpdate" );
 
             r++;
             PlayerPrefs.SetInt("NumExecutions", r);
             PlayerPrefs.Save();
-            fistTime = false;
+            firstTime = false;
         }
 
         string key = ("time_" + System.DateTime.Now.Month) + "_" + System.DateTime.Now.Day;
@@ -737,8 +737,8 @@ public partial class MainMenu : MonoBehaviour
     {
         string key = ("time_" + System.DateTime.Now.Month) + "_" + System.DateTime.Now.Day;
         PlayerPrefs.SetInt(key, 1);
-        int[] coinsIncreament = new int[]{1000,1100,1300,1600,2000,2500,3000};
-        int c = coinsIncreament[HadGetGiftTimes];
+        int[] coinsIncrement = new int[]{1000,1100,1300,1600,2000,2500,3000};
+        int c = coinsIncrement[HadGetGiftTimes];
         InAppPayments.AddCoins(c); 
         HadGetGiftTimes++;
         PlayerPrefs.SetInt("GetGiftTimes", HadGetGiftTimes);
@@ -978,10 +978,10 @@ public partial class MainMenu : MonoBehaviour
 
         GUI.DrawTexture(GetRealRect(845, 4, 64, 64), tex_gold, ScaleMode.StretchToFill);
 
-        int i = LevelSelection.coins_manager.GetPoints() ;
+        int coins = LevelSelection.coins_manager.GetPoints() ;
         default_anchor = TextAnchor.UpperLeft;
       
-        showLabel(Screen.width * 0.73f, Screen.height * 0.019f, Screen.width * 0.2f, Screen.height * 0.2f, 50, formatNumber((string.Empty + i)));
+        showLabel(Screen.width * 0.73f, Screen.height * 0.019f, Screen.width * 0.2f, Screen.height * 0.2f, 50, formatNumber((string.Empty + coins)));
         
 		butstyle.normal.background = (Texture2D) tex_shopButton;
         if(GUI.Button(rect_shopButton, string.Empty, butstyle))
@@ -993,7 +993,7 @@ public partial class MainMenu : MonoBehaviour
 
     public virtual void OnGUI ()
     {
-        float i11 = Time.realtimeSinceStartup - time_start;
+        float elapsed = Time.realtimeSinceStartup - time_start;
         float alpha = 1;
         float alpha2 = 1;
         Vector3 p;
@@ -1034,7 +1034,7 @@ public partial class MainMenu : MonoBehaviour
 				GUI.color = Color.white;
 				buttonstyle.normal.background = (Texture2D) tex_sentill;
 				
-				if(GUI.Button(rect_full, string.Empty, buttonstyle)||i11 > 2f)
+				if(GUI.Button(rect_full, string.Empty, buttonstyle)||elapsed > 2f)
 				{
 					time_start = Time.realtimeSinceStartup;
 					state = 1; 
@@ -1049,7 +1049,7 @@ public partial class MainMenu : MonoBehaviour
 				 
 				GUI.color = new Color(1,1,1,1);  
 				buttonstyle.normal.background = (Texture2D) tex_welcome;
-				if(GUI.Button(rect_welcome, string.Empty, buttonstyle)||i11 > 2f)
+				if(GUI.Button(rect_welcome, string.Empty, buttonstyle)||elapsed > 2f)
 				{
 					time_start = Time.realtimeSinceStartup;
 					state = 1; last_state = 0;
@@ -1060,9 +1060,9 @@ public partial class MainMenu : MonoBehaviour
         else if (state == 1) {     
 			drawMainMenu();
 			showCoins();
-			DailyRewards j1 = null;
+			DailyRewards dailyRewards = null;
 
-			if(i11 > 2.5f) alpha = (3-i11)*2; else alpha = 1f;
+			if(elapsed > 2.5f) alpha = (3-elapsed)*2; else alpha = 1f;
 
 			GUI.color = new Color(0,0,0,alpha);
             buttonstyle.normal.background = (Texture2D) tex_renmetra;
@@ -1070,20 +1070,20 @@ public partial class MainMenu : MonoBehaviour
             {
                 time_start = Time.realtimeSinceStartup;
 				last_state=1; state = 2;
-				j1 = (DailyRewards) GameObject.Find("DailyRewards").GetComponent("DailyRewards");
-				j1.init();
+				dailyRewards = (DailyRewards) GameObject.Find("DailyRewards").GetComponent("DailyRewards");
+				dailyRewards.init();
             }
 
 			if(PlayerPrefs.GetInt("firstStart") != 1) PlayerPrefs.SetInt("firstStart", 1);
 
 			GUI.color = new Color(1,1,1,alpha);
 			buttonstyle.normal.background = (Texture2D) tex_welcome;
-			if(GUI.Button(rect_welcome, string.Empty, buttonstyle)||i11 > 3)
+			if(GUI.Button(rect_welcome, string.Empty, buttonstyle)||elapsed > 3)
 			{
 				time_start = Time.realtimeSinceStartup;
 				last_state = 1; state = 2;
-				j1 = (DailyRewards) GameObject.Find("DailyRewards").GetComponent("DailyRewards");
-				j1.init();
+				dailyRewards = (DailyRewards) GameObject.Find("DailyRewards").GetComponent("DailyRewards");
+				dailyRewards.init();
 			}
 		}
         else if(state == 2) {     
@@ -1091,68 +1091,68 @@ public partial class MainMenu : MonoBehaviour
             if (last_state == 3)
             {
                
-                if(i11 < 0.5f) {
-                    alpha2 = 1-i11*2;
+                if(elapsed < 0.5f) {
+                    alpha2 = 1-elapsed*2;
 
-                    p = new Vector3(Mathf.SmoothStep(0,Screen.width,i11*2),0,0);
+                    p = new Vector3(Mathf.SmoothStep(0,Screen.width,elapsed*2),0,0);
                     GUI.matrix = Matrix4x4.TRS(p, Quaternion.identity, Vector3.one );
                     drawWorldSelection(alpha2);
                 }
-                if(i11 < 1) alpha = (i11-0.5f)*2; else alpha = 1;
+                if(elapsed < 1) alpha = (elapsed-0.5f)*2; else alpha = 1;
             }
             GUI.color = new Color(1,1,1,alpha);
 
             GUI.matrix = Matrix4x4.identity;
             if(IsShowDayGift)
             {
-                showDayGift(i11);
+                showDayGift(elapsed);
                 return;
             }
 
             drawMainMenu();
         }
         else if(state == 3) {     
-            if(i11 < 0.5f) {
-                alpha2 = 1-i11*2;
+            if(elapsed < 0.5f) {
+                alpha2 = 1-elapsed*2;
                 if (last_state == 2)
                 {
-                    p = new Vector3(Mathf.SmoothStep(0,-Screen.width,i11*2),0,0);
+                    p = new Vector3(Mathf.SmoothStep(0,-Screen.width,elapsed*2),0,0);
                     GUI.matrix = Matrix4x4.TRS(p, Quaternion.identity, Vector3.one );
                     drawMainMenu();
                 }
                 else if (last_state == 4)
                 {
-                    p = new Vector3(Mathf.SmoothStep(0,Screen.width,i11*2),0,0);
+                    p = new Vector3(Mathf.SmoothStep(0,Screen.width,elapsed*2),0,0);
                     GUI.matrix = Matrix4x4.TRS(p, Quaternion.identity, Vector3.one );
                     drawLevelSelection();
                 }
             }
-            if(i11 < 1 && last_state!=3) alpha = (i11-0.5f)*2; else alpha = 1;
+            if(elapsed < 1 && last_state!=3) alpha = (elapsed-0.5f)*2; else alpha = 1;
             GUI.color = new Color(1,1,1,alpha);
             GUI.matrix = Matrix4x4.identity;
             drawWorldSelection(alpha);
         } else if(state == 4) { 
             if (last_state == 3)
             {
-                if(i11 < 0.5f) {
-                    alpha2 = 1-i11*2;
+                if(elapsed < 0.5f) {
+                    alpha2 = 1-elapsed*2;
                     
-                    p = new Vector3(Mathf.SmoothStep(0,-Screen.width,i11*2),0,0);
+                    p = new Vector3(Mathf.SmoothStep(0,-Screen.width,elapsed*2),0,0);
                     GUI.matrix = Matrix4x4.TRS(p, Quaternion.identity, Vector3.one );
                     GUI.color = new Color(1,1,1,alpha2);
                     drawWorldSelection(alpha2);
                 }
                 
-                if(i11 < 1) alpha = (i11-0.5f)*2; else {
+                if(elapsed < 1) alpha = (elapsed-0.5f)*2; else {
                     alpha = 1;
                     showCoins();
                     showTopLeftBk();
                 }
             }
             else 
-                if(i11 < 1.5f)
+                if(elapsed < 1.5f)
                 {
-                    alpha = i11*2;
+                    alpha = elapsed*2;
                 }
                 else
                 { 
@@ -1576,12 +1576,12 @@ public partial class MainMenu : MonoBehaviour
                 GUI.color = new Color(0.7f,0.7f,0.7f,alpha*0.6f);
             else
 				GUI.color = new Color(1,1,1,alpha);
-            int l1 = 1;
+            int previous_complete = 1;
             if (i > 0)
             {
-                int l2 = i-1;
-                while(LevelSelection.LevelCount[l2] == 0) { l2--; }
-                l1 = PlayerPrefs.GetInt("LevelComplete_"+l2+"_"+LevelSelection.LevelCount[l2],0);
+                int previous_world = i-1;
+                while(LevelSelection.LevelCount[previous_world] == 0) { previous_world--; }
+                previous_complete = PlayerPrefs.GetInt("LevelComplete_"+previous_world+"_"+LevelSelection.LevelCount[previous_world],0);
             }
             rect1 = new Rect(i * (bm + bw) + x1, (Screen.height - bh)/2 - bh*0.05f, bw, bh);
 
@@ -1622,9 +1622,9 @@ public partial class MainMenu : MonoBehaviour
 
                     if(i == 0 ||(PlayerPrefs.GetInt("LoadComplete0") == 1&& i < 3) ||(PlayerPrefs.GetInt("LoadComplete1") == 1&& i < 5) || (PlayerPrefs.GetInt("LoadComplete2") == 1&& i < 7))
                     {
-                        if(l1 > 0)
+                        if(previous_complete > 0)
                         {
-                            Debug.Log("XXXXXXXXX World " + i +" complete is :"+ l1);
+                            Debug.Log("XXXXXXXXX World " + i +" complete is :"+ previous_complete);
                             AudioSource.PlayClipAtPoint(click_clip,transform.position);
                             currentWorld = i;
                             state = 4;
@@ -1645,7 +1645,7 @@ public partial class MainMenu : MonoBehaviour
                             }
                             else
                             {
-                                Debug.Log("XXXXXXXXX World " + i +" complete is :"+ l1);
+                                Debug.Log("XXXXXXXXX World " + i +" complete is :"+ previous_complete);
                                 AudioSource.PlayClipAtPoint(click_clip,transform.position);
                                 currentWorld = i;
                                 state = 4;
@@ -1684,7 +1684,7 @@ public partial class MainMenu : MonoBehaviour
 			{
 				rect1 = new Rect(rect1.x-rect1.width*0.13f,rect1.y*0.86f, tex_candau.width*bh*2 / tex_candau.height, bh* 1.08f);
 				Rect rect2 = new Rect(rect1.x+rect1.width*0.4f,rect1.y*2f, 0.5f*tex_candau.width*bh / tex_candau.height, 0.5f*bh );
-				if(l1 == 0 && PlayerPrefs.GetInt("GoldPayERA"+ i +"Open") != 1)
+				if(previous_complete == 0 && PlayerPrefs.GetInt("GoldPayERA"+ i +"Open") != 1)
 					GUI.DrawTexture(rect2, tex_candau);
 				if(PlayerPrefs.GetInt("LoadComplete0") != 1)
 				{
@@ -1707,10 +1707,10 @@ public partial class MainMenu : MonoBehaviour
 
         GUI.color = new Color(1,1,1,alpha);
         buttonstyle.normal.background = (Texture2D) tex_backbutton;
-        float ob = Screen.width * 0.09f;
-        float issss = Screen.height*0.03f;
-        Rect kk = new Rect(issss,Screen.height-issss-ob*0.8f,ob*1.5f, ob);
-        if(GUI.Button(kk, string.Empty, buttonstyle))
+        float back_size = Screen.width * 0.09f;
+        float back_margin = Screen.height*0.03f;
+        Rect rect_back = new Rect(back_margin,Screen.height-back_margin-back_size*0.8f,back_size*1.5f, back_size);
+        if(GUI.Button(rect_back, string.Empty, buttonstyle))
         {
             AudioSource.PlayClipAtPoint(click_clip,transform.position);
             state = 2;
@@ -1725,8 +1725,8 @@ public partial class MainMenu : MonoBehaviour
     }
 
     public virtual void unLockLevel(int level) {
-        int i2 = PlayerPrefs.GetInt("LevelComplete_0_0");
-        Debug.Log(("value:"+i2));
+        int value = PlayerPrefs.GetInt("LevelComplete_0_0");
+        Debug.Log(("value:"+value));
         PlayerPrefs.SetInt("LevelComplete_"+currentWorld+"_"+(level-1),1);
     }
 
@@ -1880,11 +1880,11 @@ public partial class MainMenu : MonoBehaviour
             GUI.Button(rect_star, string.Empty, levelbuttonstyle);
         }
 
-		float ss = Screen.width * 0.09f;
-		float sss = Screen.height*0.03f;
-		Rect k1 = new Rect(sss,Screen.height-sss-ss*0.8f,ss*1.5f, ss);
+		float back_size = Screen.width * 0.09f;
+		float back_margin = Screen.height*0.03f;
+		Rect rect_back = new Rect(back_margin,Screen.height-back_margin-back_size*0.8f,back_size*1.5f, back_size);
 		buttonstyle.normal.background = (Texture2D) tex_backbutton;
-		if(GUI.Button(k1, string.Empty, buttonstyle))
+		if(GUI.Button(rect_back, string.Empty, buttonstyle))
 		{
 			AudioSource.PlayClipAtPoint(click_clip,transform.position);
 			state = 3;
@@ -1894,11 +1894,11 @@ public partial class MainMenu : MonoBehaviour
 
         if(next_level > 0)
         {
-            float i31 = Time.realtimeSinceStartup - next_level_time;
-            if(i31 < 2) {
+            float elapsed = Time.realtimeSinceStartup - next_level_time;
+            if(elapsed < 2) {
                 all_black = false;
                 if (audio_active == 1)
-                    AudioListener.volume = 1-i31;
+                    AudioListener.volume = 1-elapsed;
             }
             else
             {
@@ -1933,30 +1933,30 @@ public partial class MainMenu : MonoBehaviour
 		textstyle.alignment = default_anchor;
 		float sc = fs/80 * Screen.width/800;
 		Rect label_position = new Rect(x/sc,y/sc,w/sc,h/sc);
-		Matrix4x4 tempMaxtrix = GUI.matrix;
+		Matrix4x4 tempMatrix = GUI.matrix;
 		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, Vector3.one*sc );
-		float b1 = 0.001f/sc*Screen.width;
+		float outline = 0.001f/sc*Screen.width;
 		textstyle.normal.textColor = new Color(0,0,0,1);
-		label_position.x += (2*b1);
-		label_position.y += (2*b1);
+		label_position.x += (2*outline);
+		label_position.y += (2*outline);
 		GUI.Label(label_position, text, textstyle);
-		label_position.x -= (3*b1);
-		label_position.y -= (2*b1);
+		label_position.x -= (3*outline);
+		label_position.y -= (2*outline);
 		GUI.Label(label_position, text, textstyle);
-		label_position.x += b1*2;
+		label_position.x += outline*2;
 		GUI.Label(label_position, text, textstyle);
-		label_position.x -= b1;
-		label_position.y -= b1;
+		label_position.x -= outline;
+		label_position.y -= outline;
 		GUI.Label(label_position, text, textstyle);
-		label_position.y += b1*2;
+		label_position.y += outline*2;
 		GUI.Label(label_position, text, textstyle);
 		textstyle.normal.textColor = default_color;
-		label_position.y -= b1;
-	    label_position.y -= b1*0.2f;
-		label_position.x -= b1*0.2f;
+		label_position.y -= outline;
+	    label_position.y -= outline*0.2f;
+		label_position.x -= outline*0.2f;
 		GUI.Label(label_position, text, textstyle);
 		
-		GUI.matrix = tempMaxtrix;
+		GUI.matrix = tempMatrix;
 		default_anchor = TextAnchor.MiddleCenter;
 		default_color = Color.white;
 	}
@@ -1981,11 +1981,11 @@ public partial class MainMenu : MonoBehaviour
         int r = 0;
         int i;
 
-        int j1;
+        int complete;
         for (i = 0;i < LevelSelection.LevelCount[currentWorld];i++)
         {
-            j1 = PlayerPrefs.GetInt("LevelComplete_"+currentWorld+"_"+(i+1), 0);
-            if(j1>0)r += j1-1;
+            complete = PlayerPrefs.GetInt("LevelComplete_"+currentWorld+"_"+(i+1), 0);
+            if(complete>0)r += complete-1;
         }
         
        return r;
@@ -1995,14 +1995,14 @@ public partial class MainMenu : MonoBehaviour
     {
         int r = 0;
         int i;
-        int j;
+        int complete;
         int k;
         for(k = 0;k < LevelSelection.LevelCount.Length;k++)
         {
             for (i = 0;i < LevelSelection.LevelCount[k];i++)
             {
-                j = PlayerPrefs.GetInt("LevelComplete_"+k+"_"+(i+1), 0);
-                if(j>0)r += j-1;
+                complete = PlayerPrefs.GetInt("LevelComplete_"+k+"_"+(i+1), 0);
+                if(complete>0)r += complete-1;
             }
         }
         return r;
