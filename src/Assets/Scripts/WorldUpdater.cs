@@ -740,7 +740,7 @@ public class WorldUpdater : MonoBehaviour {
 			PlayerPrefs.Save();
 		}else MainMenu.intents_left = PlayerPrefs.GetInt("intents_left",MainMenu.DefaultIntentsLeft);
 		
-		if (MainMenu.intents_left < 10) {
+		if (MainMenu.intents_left < MainMenu.DefaultIntentsLeft) {
 			DateTime T = DateTime.Parse(intents_left_last_time);
 			double tmpSec = (DateTime.Now - T).TotalSeconds;
 			int tmp_left = (int)(tmpSec / RecoveryOneIntentLeftTime);// 距离现在  生成多少体力
@@ -1777,7 +1777,7 @@ public class WorldUpdater : MonoBehaviour {
 			state = StatePlaying;
 			start_time = Time.realtimeSinceStartup;
 			
-			if (MainMenu.intents_left >= 10) {
+			if (MainMenu.intents_left >= MainMenu.DefaultIntentsLeft) {
 				intents_left_last_time = System.DateTime.Now.ToString("yyyy-MM-dd H:mm:ss");
 				MainMenu.intents_left_last_time = intents_left_last_time;
 			}
