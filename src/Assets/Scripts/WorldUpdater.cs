@@ -279,7 +279,6 @@ public class WorldUpdater : MonoBehaviour {
 			Debug.Log(">>>>>>>>>>>>>>>>>>>>>>>>>>>>>");
 			alertstyle.normal.background = (Texture2D)tex_bg;
 			GUI.Box(rect_alert, string.Empty, alertstyle);
-			float style_height = 0.2f;
 			MainMenu.showLabel(Screen.width*0.30f,Screen.height*0.26f,Screen.width*0.41f,Screen.height * 0.3f,70,alert_text);
 			alertstyle.normal.background = null;
 			
@@ -454,7 +453,7 @@ public class WorldUpdater : MonoBehaviour {
 		Application.targetFrameRate = 30; //Limits the frame rate to increase battery life
 		bannerHidden = true;
 		
-		float aspect = ((float) Screen.width - 0) / ((float) Screen.height - 0);
+		float aspect = (float) Screen.width / Screen.height;
 		aspect = -2.250000F * (aspect - 1.7777F);
 
 // ---------------- 视野大小 start ---------------
@@ -466,14 +465,9 @@ public class WorldUpdater : MonoBehaviour {
 		rect_tutorial_bottom = MainMenu.GetRealRect(0, 576, 1280, 144);
 		rect_tutorial_bottom_original = MainMenu.GetRealRect(0, 576, 1280, 144);
 		
-		float alpha = 0.1f;
-		float width = Screen.width * (1 - 2*alpha);
-		float height = width * tex_bg.height / tex_bg.width;
 		rect_bg = MainMenu.GetRealRect(128, 27, 1024, 672);
 		
 		if(tutorial_image!=null){
-			float wimg = Screen.width * 0.25f;
-			float himg = wimg * tutorial_image.height / tutorial_image.width;
 			tutorial_img_rect = MainMenu.GetRealRect(64 ,756 ,320, 312);
 		}
 		
@@ -669,11 +663,9 @@ public class WorldUpdater : MonoBehaviour {
 		tex_passengers[3] = (Texture)Resources.Load("Textures/passenger3");
 		
 		tutorial_tex = (Texture)Resources.Load("Textures/tutorial_bg");
-		float h  = tutorial_tex.height * Screen.width * 0.8f/tutorial_tex.width;
 		tutorial_rect = MainMenu.GetRealRect(128, 547, 1024, 144);
 		tutorial_rect_original =  MainMenu.GetRealRect(128, 547, 1024, 144);
 		
-		float wb = Screen.width * 0.5f * tex_ready3.height / tex_ready3.width;
 		rect_bg2 = MainMenu.GetRealRect(0,-76,640,180);
 		rect_play2 = MainMenu.GetRealRect(474,12,128,128);
 		rect_bg3 = MainMenu.GetRealRect(640,-85,640,190);
@@ -694,7 +686,6 @@ public class WorldUpdater : MonoBehaviour {
 		respawns_cars = GameObject.FindGameObjectsWithTag("car");
 		if (respawns_cars.Length > 0) hay_coches = true;
 		
-		float tut_height = 0.62f;
 		rect_buy = MainMenu.GetRealRect(723,4,64,64);
 		rect_free = MainMenu.GetRealRect(723,4,64,64);					
 		
@@ -763,8 +754,6 @@ public class WorldUpdater : MonoBehaviour {
 		if (MainMenu.intents_left == 1) {
 			showing_hint = true;
 		}
-		
-		int tmp_finish_mark = PlayerPrefs.GetInt("LevelComplete_"+MainMenu.currentWorld+"_"+MainMenu.currentLevel,0);
 	}
 
 	
@@ -1029,20 +1018,20 @@ public class WorldUpdater : MonoBehaviour {
 			string tmpRankIndex = string.Empty;
 			string tmpPlayerName = string.Empty;
 			string tmpRankScore = string.Empty;
-			string tmpIsHight = "0";
+			string tmpIsMe = "0";
 
 			String tmpKey = "toplist";
 			int tmpPlayerCount = AndroidManager.GetInstance().getPlayersCount(tmpKey);
 			int i=0;
 
 			for (i=0;i<tmpPlayerCount;i++) {
-				tmpIsHight = AndroidManager.GetInstance().getPlayerInfo (tmpKey,i, 0);
+				tmpIsMe = AndroidManager.GetInstance().getPlayerInfo (tmpKey,i, 0);
 				tmpPlayerName = AndroidManager.GetInstance().getPlayerInfo (tmpKey,i, 2);
 				tmpRankScore = AndroidManager.GetInstance().getPlayerInfo (tmpKey,i, 3);
-				MainMenu.default_color = (tmpIsHight=="1")?Color.yellow:Color.white;
+				MainMenu.default_color = (tmpIsMe=="1")?Color.yellow:Color.white;
 				MainMenu.showLabel(Screen.width*0.22f,Screen.height*(0.363f+i*0.102f),Screen.width*0.13f,Screen.height*0.05f,40,tmpPlayerName);
 
-				MainMenu.default_color = (tmpIsHight=="1")?Color.yellow:Color.white;
+				MainMenu.default_color = (tmpIsMe=="1")?Color.yellow:Color.white;
 				MainMenu.showLabel(Screen.width*0.32f,Screen.height*(0.365f+i*0.102f),Screen.width*0.1f,Screen.height*0.05f,40,tmpRankScore);
 
 			}
@@ -1051,17 +1040,17 @@ public class WorldUpdater : MonoBehaviour {
 			tmpKey = "rangelist";
 			tmpPlayerCount = AndroidManager.GetInstance().getPlayersCount(tmpKey);
 			for (i=0;i<tmpPlayerCount;i++) {
-				tmpIsHight = AndroidManager.GetInstance().getPlayerInfo (tmpKey,i, 0);
+				tmpIsMe = AndroidManager.GetInstance().getPlayerInfo (tmpKey,i, 0);
 				tmpRankIndex = AndroidManager.GetInstance().getPlayerInfo (tmpKey,i, 1);
 				tmpPlayerName = AndroidManager.GetInstance().getPlayerInfo (tmpKey,i, 2);
 				tmpRankScore = AndroidManager.GetInstance().getPlayerInfo (tmpKey,i, 3);
-				MainMenu.default_color = (tmpIsHight=="1")?Color.yellow:Color.white;
+				MainMenu.default_color = (tmpIsMe=="1")?Color.yellow:Color.white;
 				MainMenu.showLabel(Screen.width*0.5f,Screen.height*(0.363f+i*0.102f),Screen.width*0.1f,Screen.height*0.05f,40,tmpRankIndex);
 
-				MainMenu.default_color = (tmpIsHight=="1")?Color.yellow:Color.white;
+				MainMenu.default_color = (tmpIsMe=="1")?Color.yellow:Color.white;
 				MainMenu.showLabel(Screen.width*0.62f,Screen.height*(0.363f+i*0.102f),Screen.width*0.13f,Screen.height*0.05f,40,tmpPlayerName);
 
-				MainMenu.default_color = (tmpIsHight=="1")?Color.yellow:Color.white;
+				MainMenu.default_color = (tmpIsMe=="1")?Color.yellow:Color.white;
 				MainMenu.showLabel(Screen.width*0.72f,Screen.height*(0.365f+i*0.102f),Screen.width*0.1f,Screen.height*0.05f,40,tmpRankScore);
 			}
 
@@ -1074,11 +1063,11 @@ public class WorldUpdater : MonoBehaviour {
 
 		if (LevelSelection.isWillTutorial) return;
 
-		bool tmp0 = ((isShehao && LevelSelection.coins_manager.GetPoints() < 2500) || !isShehao);
-		bool tmp1 = ((isShehao && isShowSHLiBao == -1) || !isShehao);
+		bool short_of_coins = ((isShehao && LevelSelection.coins_manager.GetPoints() < 2500) || !isShehao);
+		bool not_shown_yet = ((isShehao && isShowSHLiBao == -1) || !isShehao);
 
-		if (tmp0) {
-			if (tmp1) isShowSHLiBao = 0;
+		if (short_of_coins) {
+			if (not_shown_yet) isShowSHLiBao = 0;
 		}
 		
 		if (isShowSHLiBao != 0) return;
@@ -1106,7 +1095,7 @@ public class WorldUpdater : MonoBehaviour {
 			if (isShehao) {
 				isShowSHLiBao = 1;
 			}else {
-				isShowSHLiBao = 1;;
+				isShowSHLiBao = 1;
 				isNeedCoins = false;
 			}
 		}
@@ -1135,8 +1124,6 @@ public class WorldUpdater : MonoBehaviour {
 		
 		Rect rect;
 		rect = new Rect();
-		Color tut_color = Color.white;
-		Color back_color = tut_color;
 		
 		if (state == StateTutorial) {
 			if (LevelSelection.isWillTutorial) {//用体力换提示
@@ -1807,10 +1794,10 @@ public class WorldUpdater : MonoBehaviour {
 			GUI.enabled = true;
 			createAlert(LocaleManager.getLiteral("ONLY_ONE_TRY_LEFT"),AlertTypeOnlyOneIntentLeft);
 		}else{
-			float cosa = (1+Mathf.Cos(Time.realtimeSinceStartup*6))/2.0F;
+			float blink = (1+Mathf.Cos(Time.realtimeSinceStartup*6))/2.0F;
 			Color temp_c  = GUI.color;
 
-			temp_c.a = cosa;
+			temp_c.a = blink;
 			GUI.color = temp_c;
 			string ready = "";
 			if (MainMenu.isCanEnterPlay) {
@@ -1820,9 +1807,8 @@ public class WorldUpdater : MonoBehaviour {
 			}
 			MainMenu.default_anchor = TextAnchor.LowerCenter;
 			MainMenu.showLabel(0, 0, Screen.width, Screen.height*0.8F, 90, ready);
-			int lastAlpha = 1;
 			temp_c  = GUI.color;
-			temp_c.a = lastAlpha;
+			temp_c.a = 1;
 			GUI.color = temp_c;
 
 			if(Input.GetMouseButton(0)) {
@@ -2095,7 +2081,6 @@ public class WorldUpdater : MonoBehaviour {
 	}
 	
 	public virtual void showShopButton() {
-		bool b = false;
 		butstyle.normal.background = (Texture2D)tex_shopButton;
 		if(GUI.Button(rect_shopButton,string.Empty,butstyle)) {
 			if (state == StateTutorial) {
@@ -2103,7 +2088,6 @@ public class WorldUpdater : MonoBehaviour {
 			}else{
 				AudioSource.PlayClipAtPoint(click_clip,transform.position);
 				InAppPayments.is_enabled = true;
-				b = true;
 			}
 		}
 	}
@@ -2122,16 +2106,16 @@ public class WorldUpdater : MonoBehaviour {
 		//------累计星星数
 		display_rect = MainMenu.GetRealRect(838, 15, 47, 47);
 		GUI.DrawTexture(display_rect, tex_star);
-		int coins = MainMenu.countTotalEarnedStars();
+		int stars = MainMenu.countTotalEarnedStars();
 		MainMenu.default_anchor = TextAnchor.UpperLeft;
-		MainMenu.showLabel(Screen.width*0.71f, Screen.height*0.035f,Screen.width*0.2f,Screen.height*0.2f,45,MainMenu.formatNumber(""+coins));
+		MainMenu.showLabel(Screen.width*0.71f, Screen.height*0.035f,Screen.width*0.2f,Screen.height*0.2f,45,MainMenu.formatNumber(""+stars));
 
 		//------累计金币数
 		display_rect = MainMenu.GetRealRect(960, 15, 47, 47);
 		GUI.DrawTexture(display_rect, tex_gold);
-		int gorjeus = LevelSelection.coins_manager.GetPoints();
+		int coins = LevelSelection.coins_manager.GetPoints();
 		MainMenu.default_anchor = TextAnchor.UpperLeft;
-		MainMenu.showLabel(Screen.width*0.79f, Screen.height*0.035f,Screen.width*0.2f,Screen.height*0.2f,45,MainMenu.formatNumber(""+gorjeus));
+		MainMenu.showLabel(Screen.width*0.79f, Screen.height*0.035f,Screen.width*0.2f,Screen.height*0.2f,45,MainMenu.formatNumber(""+coins));
 		
 		butstyle.normal.background = null;
 		
@@ -2150,9 +2134,8 @@ public class WorldUpdater : MonoBehaviour {
 			, Screen.width*0.2f, Screen.height*0.2f
 			,30+60*t/3,"+"+MainMenu.formatNumber(""+awarded_coins));
 			
-			int end_alpha = 1;
 			Color end_color = GUI.color;
-			end_color.a = end_alpha;
+			end_color.a = 1;
 			GUI.color = end_color;
 			if (t > 3) awarded_coins = 0;
 		}
@@ -2172,9 +2155,8 @@ public class WorldUpdater : MonoBehaviour {
 			, Screen.width*0.2f, Screen.height*0.2f
 			,60+30*t/3,"+"+MainMenu.formatNumber(""+awarded_stars));
 			
-			int end_alpha = 1;
 			Color end_color = GUI.color;
-			end_color.a = end_alpha;
+			end_color.a = 1;
 			GUI.color = end_color;
 			if (t > 3) awarded_stars = 0;
 		}
