@@ -308,9 +308,9 @@ public class InAppPayments : MonoBehaviour
 		LevelSelection.coins_manager.AwardPoints(coins);
 	}
 
-	public static void AddIntentsLeft(int intntes)
+	public static void AddIntentsLeft(int intents)
 	{
-		MainMenu.intents_left += intntes;
+		MainMenu.intents_left += intents;
 		PlayerPrefs.SetInt("intents_left", MainMenu.intents_left);
 		MainMenu.intents_left_last_time = DateTime.Now.ToString("yyyy-MM-dd H:mm:ss");
 		PlayerPrefs.SetString("intentsLeftLastTime", MainMenu.intents_left_last_time);
@@ -395,23 +395,23 @@ public class InAppPayments : MonoBehaviour
 
 	public virtual void ShowPaySuccessUI()
 	{
-		Debug.Log((object)"show pay success ui");
-		butstyle.normal.background = (Texture2D)(object)tex_successbg;
+		Debug.Log("show pay success ui");
+		butstyle.normal.background = (Texture2D)tex_successbg;
 		GUI.Box(rect_successbg, string.Empty, butstyle);
 		MainMenu.showLabel(Screen.width * 0.21f, Screen.height * 0.14f, Screen.width * 0.6f, Screen.height * 0.3f, 90, LocaleManager.getLiteral("PAY_SUCCESSWORDS"));
 		MainMenu.showLabel(Screen.width * 0.13f, Screen.height * 0.31f, Screen.width * 0.4f, Screen.height * 0.2f, 50, LocaleManager.getLiteral("PAY_SUCCESSCONTENT0"));
 		MainMenu.showLabel(Screen.width * 0.137f, Screen.height * 0.43f, Screen.width * 0.4f, Screen.height * 0.2f, 50, LocaleManager.getLiteral("PAY_SUCCESSCONTENT1"));
 		MainMenu.showLabel(Screen.width * 0.13f, Screen.height * 0.5f, Screen.width * 0.7f, Screen.height * 0.2f, 50, LocaleManager.getLiteral("PAY_SUCCESSCONTENT2"));
-		butstyle.normal.background = (Texture2D)(object)tex_buttonBack;
+		butstyle.normal.background = (Texture2D)tex_buttonBack;
 		if (GUI.Button(rect_buttonBack, string.Empty, butstyle))
 		{
-			Debug.Log((object)"back ......");
+			Debug.Log("back ......");
 			PayResultSuccess = false;
 		}
-		butstyle.normal.background = (Texture2D)(object)tex_callphone;
+		butstyle.normal.background = (Texture2D)tex_callphone;
 		if (GUI.Button(rect_callphone, string.Empty, butstyle))
 		{
-			Debug.Log((object)"call phone.....");
+			Debug.Log("call phone.....");
 			AndroidManager.GetInstance().CallJavaFunc("callPhone", "000-00000000");
 		}
 	}
@@ -443,7 +443,7 @@ public class InAppPayments : MonoBehaviour
 			}
 			if (iconTextures[i] != null)
 			{
-				butstyle.normal.background = (Texture2D)(object)iconTextures[i];
+				butstyle.normal.background = (Texture2D)iconTextures[i];
 				if (GUI.Button(rectItems[i], string.Empty, butstyle))
 				{
 					requestPurchase(ProductsList[i].name_id);
@@ -453,13 +453,13 @@ public class InAppPayments : MonoBehaviour
 					GUI.DrawTexture(rect_hotsell, tex_hotsell);
 				}
 			}
-			butstyle.normal.background = (Texture2D)(object)tex_level_complete;
+			butstyle.normal.background = (Texture2D)tex_level_complete;
 			if (GUI.Button(rectBtns[i], string.Empty, butstyle))
 			{
 			}
 		}
 		GUI.enabled = true;
-		butstyle.normal.background = (Texture2D)(object)tex_backbutton;
+		butstyle.normal.background = (Texture2D)tex_backbutton;
 		if (GUI.Button(rect_button_back, string.Empty, butstyle))
 		{
 			is_enabled = false;
@@ -496,12 +496,12 @@ public class InAppPayments : MonoBehaviour
 
 	public static void loadItems()
 	{
-		int num = 120;
-		int num2 = 220;
+		int itemLeft = 120;
+		int itemStep = 220;
 		if (isBuyHotSell)
 		{
-			num = -155;
-			num2 = 280;
+			itemLeft = -155;
+			itemStep = 280;
 			ProductsList[0].name_literal = string.Empty;
 		}
 		for (int i = 0; i < ProductsList.Length; i++)
@@ -510,9 +510,9 @@ public class InAppPayments : MonoBehaviour
 			{
 				continue;
 			}
-			rectItems[i] = MainMenu.GetRealRect(num2 * i + num, 96, 175, 491);
-			rectBtns[i] = MainMenu.GetRealRect(num2 * i + num + 25, 480, 130, 61);
-			iconTextures[i] = (Texture)Resources.Load(RuntimeServices.op_Addition("Textures/", ProductsList[i].icon));
+			rectItems[i] = MainMenu.GetRealRect(itemStep * i + itemLeft, 96, 175, 491);
+			rectBtns[i] = MainMenu.GetRealRect(itemStep * i + itemLeft + 25, 480, 130, 61);
+			iconTextures[i] = (Texture)Resources.Load("Textures/" + ProductsList[i].icon);
 		}
 	}
 
